@@ -1,0 +1,6 @@
+namespace ClsModel
+{
+    public class ClsMenuGroupModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ClsModel
+{
+    public class ClsProductPriceModel
+    {
+        public decimal ProductPrice { get; set; }
+    }
+}
