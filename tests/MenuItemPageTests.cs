@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -50,5 +52,76 @@ public class MenuItemPageTests
         Assert.Equal("0", form.Inner("lbProductPrice"));
         Assert.Contains("<tr id=\"trShowPic\" style=\"display:none;\">", form.Html);
         Assert.Equal("ไม่มีรูปภาพ", form.Inner("showImageName"));
+    }
+
+    static Dictionary<string, string> Choose(string productId) =>
+        new Dictionary<string, string> { ["ddListProducts"] = productId, ["__EVENTTARGET"] = "ddListProducts" };
+
+    static async Task<string> Picture(string name) =>
+        (int)(await Site.Http.GetAsync("Resources/Shop/MenuImage/" + name)).StatusCode + " " +
+        Site.Sql("SELECT IFNULL(MenuImageLink, 'null') FROM menuitem WHERE MenuItemID = 1");
+
+    [Fact]
+    public async Task ChoosingAProductShowsItsPriceAndName()
+    {
+        Site.Reset();
+        var form = await Form.Open("page=add&" + Ids);
+
+        await form.Post(Choose("1"));
+        Assert.Equal("1,234.50", form.Inner("lbProductPrice"));
+        Assert.Equal("ข้าวผัด", form.Value("txtNameDefault"));
+
+        await form.Post(Choose("2"));
+        Assert.Equal("0", form.Inner("lbProductPrice"));
+        Assert.Equal("Green Tea", form.Value("txtNameDefault"));
+
+        await form.Post(Choose("0"));
+        Assert.Equal(HttpStatusCode.OK, form.Response.StatusCode);
+        Assert.Equal("0", form.Value("ddListProducts"));
+    }
+
+    [Fact]
+    public async Task SavingANewItemStoresItAndOnlyAnImage()
+    {
+        Site.Reset();
+        var form = await Form.Open("page=add&" + Ids);
+        await form.Post(Choose("2"));
+        var boxes = new[] { "txtNameDefault", "txtShortDescDefault", "txtLongDescDefault", "txtName1", "txtShortDesc1",
+            "txtLongDesc1", "txtName2", "txtShortDesc2", "txtLongDesc2" };
+        var changes = boxes.ToDictionary(b => b, b => b + " ไทย");
+        changes["txtItemOrder"] = "6";
+        changes["btnSubmit"] = "บันทึก";
+        await form.Post(changes, "new pic.png", new byte[] { 1, 2, 3 });
+
+        Assert.Equal(HttpStatusCode.Found, form.Response.StatusCode);
+        Assert.EndsWith("listMenuItem.aspx?" + Ids, form.Response.Headers.Location.ToString());
+        Assert.Equal("1|2|3|4|5|6|" + string.Join("|", boxes.Select(b => b + " ไทย")), Site.Sql("SELECT CONCAT_WS('|', " +
+            "MenuItemID, ProductID, ProductLevelID, MenuGroupID, MenuDeptID, MenuItemOrdering, MenuName_0, MenuDesc_0, MenuLongDesc_0, " +
+            "MenuName_1, MenuDesc_1, MenuLongDesc_1, MenuName_2, MenuDesc_2, MenuLongDesc_2) FROM menuitem WHERE UpdateDate > NOW() - INTERVAL 1 MINUTE"));
+        Assert.Equal("200 new_pic.png", await Picture("new_pic.png"));
+
+        Site.Reset();
+        form = await Form.Open("page=add&" + Ids);
+        await form.Post(new Dictionary<string, string> { ["btnSubmit"] = "บันทึก" }, "notes.txt", new byte[] { 1 });
+        Assert.Equal("404 null", await Picture("notes.txt"));
+    }
+
+    [Fact]
+    public async Task SavingChangesKeepsReplacesOrClearsThePicture()
+    {
+        var submit = new Dictionary<string, string> { ["btnSubmit"] = "บันทึก", ["txtName2"] = "changed" };
+        Site.Reset("1,1,old.png");
+        var form = await Form.Open("page=edit&id=1&" + Ids);
+        await form.Post(submit);
+        Assert.Equal(HttpStatusCode.Found, form.Response.StatusCode);
+        Assert.Equal("changed old.png", Site.Sql("SELECT CONCAT(MenuName_2, ' ', MenuImageLink) FROM menuitem"));
+
+        form = await Form.Open("page=edit&id=1&" + Ids);
+        await form.Post(submit, "replaced.png", new byte[] { 1 });
+        Assert.Equal("200 replaced.png", await Picture("replaced.png"));
+
+        form = await Form.Open("page=edit&id=1&clearpic=1&" + Ids);
+        await form.Post(submit);
+        Assert.Equal("200 null", await Picture("replaced.png"));
     }
 }

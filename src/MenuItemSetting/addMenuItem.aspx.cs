@@ -350,12 +350,12 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
                 productPrice = "0";
             }
             lbProductPrice.Text = productPrice;
-        }
 
-        if (page == "add")
-        {
-            productModel = productService.getProductsByID(db, conn, productId);
-            txtNameDefault.Text = productModel[0].ProductName;
+            if (page == "add")
+            {
+                productModel = productService.getProductsByID(db, conn, productId);
+                txtNameDefault.Text = productModel[0].ProductName;
+            }
         }
     }
 
