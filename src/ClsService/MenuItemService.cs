@@ -19,53 +19,33 @@ namespace ClsService
         /// </summary>
         public List<ClsMenuItemModel> getMaxMenuItemID(CDBUtil db, MySqlConnection conn)
         {
-            List<ClsMenuItemModel> menuItemList = new List<ClsMenuItemModel>();
-            ClsMenuItemModel menuItemModel = new ClsMenuItemModel();
             MySqlCommand cmd = new MySqlCommand("SELECT IFNULL(MAX(MenuItemID), 0) FROM menuitem", conn);
 
-            conn.Open();
-            try
+            return ServiceQuery.Read(cmd, reader =>
             {
-                menuItemModel.MenuItemID = Convert.ToInt32(cmd.ExecuteScalar());
-            }
-            finally
-            {
-                conn.Close();
-            }
-            menuItemList.Add(menuItemModel);
-            return menuItemList;
+                ClsMenuItemModel menuItemModel = new ClsMenuItemModel();
+                menuItemModel.MenuItemID = Convert.ToInt32(reader[0]);
+                return menuItemModel;
+            });
         }
 
         public List<ClsMenuItemModel> getMenuItemByID(CDBUtil db, MySqlConnection conn, int menuItemID)
         {
-            List<ClsMenuItemModel> menuItemList = new List<ClsMenuItemModel>();
             MySqlCommand cmd = new MySqlCommand("SELECT * FROM menuitem WHERE MenuItemID = @MenuItemID", conn);
             cmd.Parameters.AddWithValue("@MenuItemID", menuItemID);
 
-            conn.Open();
-            try
+            return ServiceQuery.Read(cmd, reader =>
             {
-                using (MySqlDataReader reader = cmd.ExecuteReader())
+                ClsMenuItemModel menuItemModel = new ClsMenuItemModel();
+                foreach (PropertyInfo field in fields)
                 {
-                    while (reader.Read())
-                    {
-                        ClsMenuItemModel menuItemModel = new ClsMenuItemModel();
-                        foreach (PropertyInfo field in fields)
-                        {
-                            object value = reader[field.Name];
-                            //a NULL text column reads as ""
-                            field.SetValue(menuItemModel, field.PropertyType == typeof(string)
-                                ? value.ToString() : Convert.ChangeType(value, field.PropertyType));
-                        }
-                        menuItemList.Add(menuItemModel);
-                    }
+                    object value = reader[field.Name];
+                    //a NULL text column reads as ""
+                    field.SetValue(menuItemModel, field.PropertyType == typeof(string)
+                        ? value.ToString() : Convert.ChangeType(value, field.PropertyType));
                 }
-            }
-            finally
-            {
-                conn.Close();
-            }
-            return menuItemList;
+                return menuItemModel;
+            });
         }
 
         public void insertMenuItem(CDBUtil db, MySqlConnection conn, List<ClsMenuItemModel> menuItemList)

@@ -10,28 +10,15 @@ namespace ClsService
     {
         public List<ClsProductPriceModel> getProductPriceByProductID(CDBUtil db, MySqlConnection conn, int productID)
         {
-            List<ClsProductPriceModel> priceList = new List<ClsProductPriceModel>();
             MySqlCommand cmd = new MySqlCommand("SELECT ProductPrice FROM productprice WHERE ProductID = @ProductID", conn);
             cmd.Parameters.AddWithValue("@ProductID", productID);
 
-            conn.Open();
-            try
+            return ServiceQuery.Read(cmd, reader =>
             {
-                using (MySqlDataReader reader = cmd.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        ClsProductPriceModel priceModel = new ClsProductPriceModel();
-                        priceModel.ProductPrice = Convert.ToDecimal(reader["ProductPrice"]);
-                        priceList.Add(priceModel);
-                    }
-                }
-            }
-            finally
-            {
-                conn.Close();
-            }
-            return priceList;
+                ClsProductPriceModel priceModel = new ClsProductPriceModel();
+                priceModel.ProductPrice = Convert.ToDecimal(reader["ProductPrice"]);
+                return priceModel;
+            });
         }
     }
 }

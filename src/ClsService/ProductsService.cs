@@ -13,31 +13,18 @@ namespace ClsService
         /// </summary>
         public List<ClsProductsModel> getProductsByID(CDBUtil db, MySqlConnection conn, int productID)
         {
-            List<ClsProductsModel> productList = new List<ClsProductsModel>();
             MySqlCommand cmd = new MySqlCommand("SELECT ProductID, ProductCode, ProductName FROM products " +
                 "WHERE @ProductID = -1 OR ProductID = @ProductID ORDER BY ProductID", conn);
             cmd.Parameters.AddWithValue("@ProductID", productID);
 
-            conn.Open();
-            try
+            return ServiceQuery.Read(cmd, reader =>
             {
-                using (MySqlDataReader reader = cmd.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        ClsProductsModel productModel = new ClsProductsModel();
-                        productModel.ProductID = Convert.ToInt32(reader["ProductID"]);
-                        productModel.ProductCode = reader["ProductCode"].ToString();
-                        productModel.ProductName = reader["ProductName"].ToString();
-                        productList.Add(productModel);
-                    }
-                }
-            }
-            finally
-            {
-                conn.Close();
-            }
-            return productList;
+                ClsProductsModel productModel = new ClsProductsModel();
+                productModel.ProductID = Convert.ToInt32(reader["ProductID"]);
+                productModel.ProductCode = reader["ProductCode"].ToString();
+                productModel.ProductName = reader["ProductName"].ToString();
+                return productModel;
+            });
         }
     }
 }
