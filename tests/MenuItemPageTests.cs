@@ -8,6 +8,9 @@ public class MenuItemPageTests
 {
     const string Ids = "productLevelId=3&groupId=4&deptId=5";
 
+    static readonly string[] Boxes = { "txtNameDefault", "txtShortDescDefault", "txtLongDescDefault", "txtName1",
+        "txtShortDesc1", "txtLongDesc1", "txtName2", "txtShortDesc2", "txtLongDesc2" };
+
     [Fact]
     public async Task AddFormShowsNextIdProductsAndLabels()
     {
@@ -42,8 +45,7 @@ public class MenuItemPageTests
         Assert.Equal("1", form.Value("ddListProducts"));
         Assert.Equal("1,234.50", form.Inner("lbProductPrice"));
         Assert.Equal(new[] { "Name0", "Desc0", "Long0", "Name1", "Desc1", "Long1", "Name2", "Desc2", "Long2", "9" },
-            new[] { "txtNameDefault", "txtShortDescDefault", "txtLongDescDefault", "txtName1", "txtShortDesc1",
-                "txtLongDesc1", "txtName2", "txtShortDesc2", "txtLongDesc2", "txtItemOrder" }.Select(form.Value));
+            Boxes.Append("txtItemOrder").Select(form.Value));
         Assert.Contains("<img src='../Resources/Shop/MenuImage/my_pic.png'", form.Inner("picture1"));
         Assert.StartsWith("my pic.png&nbsp;<a href='addMenuItem.aspx?page=edit&" + Ids + "&id=7&clearpic=1'>", form.Inner("showImageName"));
 
@@ -86,16 +88,14 @@ public class MenuItemPageTests
         Site.Reset();
         var form = await Form.Open("page=add&" + Ids);
         await form.Post(Choose("2"));
-        var boxes = new[] { "txtNameDefault", "txtShortDescDefault", "txtLongDescDefault", "txtName1", "txtShortDesc1",
-            "txtLongDesc1", "txtName2", "txtShortDesc2", "txtLongDesc2" };
-        var changes = boxes.ToDictionary(b => b, b => b + " ไทย");
+        var changes = Boxes.ToDictionary(b => b, b => b + " ไทย");
         changes["txtItemOrder"] = "6";
         changes["btnSubmit"] = "บันทึก";
         await form.Post(changes, "new pic.png", new byte[] { 1, 2, 3 });
 
         Assert.Equal(HttpStatusCode.Found, form.Response.StatusCode);
         Assert.EndsWith("listMenuItem.aspx?" + Ids, form.Response.Headers.Location.ToString());
-        Assert.Equal("1|2|3|4|5|6|" + string.Join("|", boxes.Select(b => b + " ไทย")), Site.Sql("SELECT CONCAT_WS('|', " +
+        Assert.Equal("1|2|3|4|5|6|" + string.Join("|", Boxes.Select(b => b + " ไทย")), Site.Sql("SELECT CONCAT_WS('|', " +
             "MenuItemID, ProductID, ProductLevelID, MenuGroupID, MenuDeptID, MenuItemOrdering, MenuName_0, MenuDesc_0, MenuLongDesc_0, " +
             "MenuName_1, MenuDesc_1, MenuLongDesc_1, MenuName_2, MenuDesc_2, MenuLongDesc_2) FROM menuitem WHERE UpdateDate > NOW() - INTERVAL 1 MINUTE"));
         Assert.Equal("200 new_pic.png", await Picture("new_pic.png"));
