@@ -38,7 +38,7 @@ public class MenuItemPageTests
     [Fact]
     public async Task EditFormShowsStoredItemWithOrWithoutPicture()
     {
-        Site.Reset("7,1,my pic.png", "8,2,null");
+        Site.Reset("7,1,chef's pic.png", "8,2,null");
         var form = await Form.Open("page=edit&id=7&" + Ids);
 
         Assert.Equal("7", form.Value("txtMenuItemID"));
@@ -46,8 +46,8 @@ public class MenuItemPageTests
         Assert.Equal("1,234.50", form.Inner("lbProductPrice"));
         Assert.Equal(new[] { "Name0", "Desc0", "Long0", "Name1", "Desc1", "Long1", "Name2", "Desc2", "Long2", "9" },
             Boxes.Append("txtItemOrder").Select(form.Value));
-        Assert.Contains("<img src='../Resources/Shop/MenuImage/my_pic.png'", form.Inner("picture1"));
-        Assert.StartsWith("my pic.png&nbsp;<a href='addMenuItem.aspx?page=edit&" + Ids + "&id=7&clearpic=1'>", form.Inner("showImageName"));
+        Assert.Contains("<img src='../Resources/Shop/MenuImage/chef&#39;s_pic.png'", form.Inner("picture1"));
+        Assert.StartsWith("chef&#39;s pic.png&nbsp;<a href='addMenuItem.aspx?page=edit&" + Ids + "&id=7&clearpic=1'>", form.Inner("showImageName"));
 
         form = await Form.Open("page=edit&id=8&" + Ids);
         Assert.Equal("2", form.Value("ddListProducts"));
@@ -110,11 +110,11 @@ public class MenuItemPageTests
     public async Task SavingChangesKeepsReplacesOrClearsThePicture()
     {
         var submit = new Dictionary<string, string> { ["btnSubmit"] = "บันทึก", ["txtName2"] = "changed" };
-        Site.Reset("1,1,old.png");
+        Site.Reset("1,1,chef's.png");
         var form = await Form.Open("page=edit&id=1&" + Ids);
         await form.Post(submit);
         Assert.Equal(HttpStatusCode.Found, form.Response.StatusCode);
-        Assert.Equal("changed old.png", Site.Sql("SELECT CONCAT(MenuName_2, ' ', MenuImageLink) FROM menuitem"));
+        Assert.Equal("changed chef's.png", Site.Sql("SELECT CONCAT(MenuName_2, ' ', MenuImageLink) FROM menuitem"));
 
         form = await Form.Open("page=edit&id=1&" + Ids);
         await form.Post(submit, "replaced.png", new byte[] { 1 });

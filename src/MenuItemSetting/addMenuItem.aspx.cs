@@ -306,8 +306,8 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
             menuItemModel = menuItemService.getMenuItemByID(db, conn, id);
             if (menuItemModel[0].MenuImageLink.Replace(" ", "_").Trim() != "" && menuItemModel[0].MenuImageLink.Replace(" ", "_").Trim() != null)
             {
-                picture1.InnerHtml = "<img src='../" + FolderName + "/" + menuItemModel[0].MenuImageLink.Replace(" ", "_").Trim() + "' height='100px' width='100px' style='border-style: none' />";
-                showImageName.InnerHtml = menuItemModel[0].MenuImageLink + "&nbsp;<a href='addMenuItem.aspx?page=edit&productLevelId=" + menuItemModel[0].ProductLevelID + "&groupId=" + menuItemModel[0].MenuGroupID + "&deptId=" + menuItemModel[0].MenuDeptID + "&id=" + menuItemModel[0].MenuItemID + "&clearpic=1'><img src='../images/icon_close.png' height='25px' width='25px' style='border-style: none' /></a>";
+                picture1.InnerHtml = "<img src='../" + FolderName + "/" + HttpUtility.HtmlEncode(menuItemModel[0].MenuImageLink.Replace(" ", "_").Trim()) + "' height='100px' width='100px' style='border-style: none' />";
+                showImageName.InnerHtml = HttpUtility.HtmlEncode(menuItemModel[0].MenuImageLink) + "&nbsp;<a href='addMenuItem.aspx?page=edit&productLevelId=" + menuItemModel[0].ProductLevelID + "&groupId=" + menuItemModel[0].MenuGroupID + "&deptId=" + menuItemModel[0].MenuDeptID + "&id=" + menuItemModel[0].MenuItemID + "&clearpic=1'><img src='../images/icon_close.png' height='25px' width='25px' style='border-style: none' /></a>";
             }
             else
             {
@@ -438,7 +438,7 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
             else
             {
                 int nameEnd = this.showImageName.InnerHtml.IndexOf("&nbsp;");
-                imageUrl = nameEnd >= 0 ? this.showImageName.InnerHtml.Substring(0, nameEnd) : null;
+                imageUrl = nameEnd >= 0 ? HttpUtility.HtmlDecode(this.showImageName.InnerHtml.Substring(0, nameEnd)) : null;
             }
         }
 
