@@ -429,7 +429,7 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
             imageUrl = null;
         }
 
-        if (page == "edit" && this.txtImageLink1.FileName == "")
+        if (page == "edit" && imageUrl == null)
         {
             if (Request.QueryString.Get("clearpic") != null)
             {
