@@ -368,7 +368,7 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
         string createFolderName = Request.PhysicalApplicationPath + FolderName;
         if (!Directory.Exists(createFolderName))
         {
-            DirectoryInfo childDir = Directory.CreateDirectory(createFolderName);
+            Directory.CreateDirectory(createFolderName);
         }
 
         if (Request.QueryString.Get("page") != null)
