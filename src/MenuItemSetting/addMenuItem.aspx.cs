@@ -78,7 +78,7 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
 
                 if (Request.QueryString.Get("page") != null)
                 {
-                    page = Request.QueryString.Get("page").ToString();
+                    page = Request.QueryString.Get("page");
                 }
 
                 if (page == "edit")
@@ -334,7 +334,7 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
 
         if (Request.QueryString.Get("page") != null)
         {
-            page = Request.QueryString.Get("page").ToString();
+            page = Request.QueryString.Get("page");
         }
 
         productId = Convert.ToInt32(ddListProducts.SelectedValue);
@@ -373,7 +373,7 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
 
         if (Request.QueryString.Get("page") != null)
         {
-            page = Request.QueryString.Get("page").ToString();
+            page = Request.QueryString.Get("page");
         }
 
         string menuItemId = "";
@@ -401,15 +401,15 @@ public partial class MenuItemSetting_addMenuItem : System.Web.UI.Page, System.We
 
         if (Request.QueryString.Get("productLevelId") != null)
         {
-            productLevelId = Request.QueryString.Get("productLevelId").ToString();
+            productLevelId = Request.QueryString.Get("productLevelId");
         }
         if (Request.QueryString.Get("groupId") != null)
         {
-            menuGroupId = Request.QueryString.Get("groupId").ToString();
+            menuGroupId = Request.QueryString.Get("groupId");
         }
         if (Request.QueryString.Get("deptId") != null)
         {
-            menuDeptId = Request.QueryString.Get("deptId").ToString();
+            menuDeptId = Request.QueryString.Get("deptId");
         }
 
         menuItemId = txtMenuItemID.Text;
